@@ -42,11 +42,10 @@ namespace FileMgr
         {
             Console.Write("\n  {0}", searchPath);
 
-            // A file matching two patterns is added and printed twice.
             foreach (string patt in patterns)
             {
                 string[] f = Directory.GetFiles(searchPath, patt);
-                files.AddRange(f);
+                files.AddRange(Array.FindAll(f, file => !files.Contains(file)));
             }
 
             foreach (string file in files)
@@ -73,9 +72,7 @@ namespace FileMgr
 
         static void Main(string[] args)
         {
-            // With no argument the path stays empty, which Directory.Exists rejects, so the "*.*"
-            // default path "." is overwritten.
-            string root = "";
+            string root = ".";
             if (args.Length != 0)
             {
                 root = args[0];
