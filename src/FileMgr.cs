@@ -44,7 +44,15 @@ namespace FileMgr
 
             foreach (string patt in patterns)
             {
-                string[] f = Directory.GetFiles(searchPath, patt);
+                string[] f;
+                try
+                {
+                    f = Directory.GetFiles(searchPath, patt);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    return false;
+                }
                 files.AddRange(Array.FindAll(f, file => !files.Contains(file)));
             }
 
